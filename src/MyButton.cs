@@ -85,6 +85,7 @@ public class MyButton : MonoBehaviour
     }
     public void DrawButtonPrice()
     {
+        transform.Find("PriceOnButton").Find("PriceText").GetComponent<Text>().text = BallSelect.balls[num].price.ToString();
     }
     /// <summary>
     /// Unlocks the ball and takes its price from PlayerCoin. For example, 120 coins and a price of
@@ -117,6 +118,7 @@ public class MyButton : MonoBehaviour
             transform.Find("PriceOnButton").Find("Coin").GetComponent<Image>().color = new Color(255, 255, 255, 255);
         }
         transform.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1);
+        DrawButtonPrice();
     }
     public void SetUnactivePrice()
     {

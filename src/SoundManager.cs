@@ -25,7 +25,7 @@ public class SoundManager : MonoBehaviour {
 	public void Start () {
 		// Start assigns the static instance, so calls made through it before Start runs find null.
 		instance = this;
-		if (!PlayerPrefs.HasKey ("Music")) {
+		if (!PlayerPrefs.HasKey ("MusicInGame")) {
 			PlayerPrefs.SetInt("MusicInGame",1);	
 		}
 		if(PlayerPrefs.GetInt("MusicInGame") == 1){
@@ -68,8 +68,7 @@ public class SoundManager : MonoBehaviour {
 		soundSource.PlayOneShot (audioClip);
 	}
 	/// <summary>
-	/// Turning sound back on only updates the icons and the saved flag; the sources stay muted
-	/// until Start runs again.
+	/// Turns sound off or back on: the icons, the saved flag and the three sources follow.
 	/// </summary>
 	public void SoundButton(){
 		if (on.activeSelf) {
@@ -80,6 +79,9 @@ public class SoundManager : MonoBehaviour {
 		} else {
 			on.SetActive (true);
 			off.SetActive (false);
+			musicSource.mute = false;
+			soundSource.mute = false;
+			stadiumSource.mute = false;
 			PlayerPrefs.SetInt("MusicInGame",1);
 		}
 	}
