@@ -44,8 +44,9 @@ public abstract class Launch
             if (type.TypeInitializer != null)
             {
                 DynamicMethod initializer = new DynamicMethod("Initialize", null, Type.EmptyTypes, type.Module, true);
-                initializer.GetILGenerator().Emit(OpCodes.Call, type.TypeInitializer);
-                initializer.GetILGenerator().Emit(OpCodes.Ret);
+                ILGenerator il = initializer.GetILGenerator();
+                il.Emit(OpCodes.Call, type.TypeInitializer);
+                il.Emit(OpCodes.Ret);
                 initializer.Invoke(null, null);
             }
         }
@@ -126,12 +127,13 @@ public class JobTests : Launch
         Do("click Play");
         Shot("target");
         Assert.Equal(10, Soccer.score);
-        Shot("center");
+        Do(Kick, "hit center");
         Assert.Equal("-30-", Text(Game.Score));
+        Assert.NotNull(GameObject.Find("CenterEffect(Clone)"));
     }
 
     [Fact]
-    public void AMissLosesABallACentreHitWinsOneAndTheBallComesBackAfterASecond()
+    public void AShotOutsideTheCentreLosesABallACentreHitWinsOneAndTheBallComesBackAfterASecond()
     {
         Do("click Play", Kick, "hit target", "wait 0.9");
         Assert.Equal(2, Game.countBall);
