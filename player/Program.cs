@@ -51,8 +51,8 @@ public static class Program
                 break;
             case "show/1":
                 Show(Find("Canvas").transform, "");
-                Texture2D texture = Find("Ball").GetComponent<MeshRenderer>().material.mainTexture;
-                Console.WriteLine("ball: texture " + texture.name + " at " + Find("Ball").transform.position);
+                GameObject ball = Find("Ball");
+                Console.WriteLine("ball: texture " + ball.GetComponent<MeshRenderer>().material.mainTexture.name + " at " + ball.transform.position);
                 Console.WriteLine("camera tilt: " + Camera.main.transform.rotation.eulerAngles.x);
                 break;
             case "quit/1":

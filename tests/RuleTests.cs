@@ -56,7 +56,11 @@ public class RuleTests : Launch
         {
             string printed = Shot("none") + Shot("none") + Shot("none");
             Assert.Equal(game == 5, printed.Contains("ad: show interstitial"));
-            Do(game == 1 ? "click Later" : "show", "click Restart");
+            if (game == 1)
+            {
+                Do("click Later");
+            }
+            Do("click Restart");
         }
         Assert.Equal(0, PlayerPrefs.GetInt("ads"));
     }
