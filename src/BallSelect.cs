@@ -13,7 +13,7 @@ public class BallSelect : MonoBehaviour
     // Use this for initialization
     void Awake ()
     {
-        if (!File.Exists(Application.persistentDataPath + "myballs.dat"))
+        if (!File.Exists(Path.Combine(Application.persistentDataPath, "myballs.dat")))
         {
             for (int i = 0; i < COUNT; i++)
             {
@@ -23,7 +23,7 @@ public class BallSelect : MonoBehaviour
         else
         {
             BinaryFormatter bf = new BinaryFormatter();
-            using (FileStream fs = new FileStream(Application.persistentDataPath + "myballs.dat", FileMode.OpenOrCreate))
+            using (FileStream fs = new FileStream(Path.Combine(Application.persistentDataPath, "myballs.dat"), FileMode.OpenOrCreate))
             {
                 balls = (Ball[])bf.Deserialize(fs);
             }
@@ -38,7 +38,7 @@ public class BallSelect : MonoBehaviour
     public void SaveData()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        using (FileStream fs = new FileStream(Application.persistentDataPath + "myballs.dat", FileMode.OpenOrCreate))
+        using (FileStream fs = new FileStream(Path.Combine(Application.persistentDataPath, "myballs.dat"), FileMode.OpenOrCreate))
         {
             bf.Serialize(fs, BallSelect.balls);
         }

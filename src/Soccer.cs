@@ -244,9 +244,9 @@ public class Soccer : MonoBehaviour
         inGame = true;
         GameMenu.SetActive(true);
         dynTarget.SetActive(true);
-        spawnBall();
+        StartCoroutine(spawnBall());
         controlPanel.GetComponent<Image>().raycastTarget = true;
-        mainBall.GetComponent<MeshRenderer>().materials[0] = ballMaterial;
+        mainBall.GetComponent<MeshRenderer>().material = ballMaterial;
     }
     public void GoToMenu()
     {

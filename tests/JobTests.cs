@@ -201,7 +201,7 @@ public class JobTests : Launch
     [Fact]
     public void PauseContinueMenuRestartAndQuit()
     {
-        Do("click Play", "click Pause");
+        Do("click Play", Kick, "click Pause");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Game.PauseMenu.activeSelf);
         Assert.Contains("refused", Do(Kick));
@@ -210,7 +210,8 @@ public class JobTests : Launch
         Assert.True(Game.GameMenu.activeSelf && !Game.PauseMenu.activeSelf);
         Do("click Pause", "click Menu", "wait 0.2");
         Assert.True(Game.StartMenu.activeSelf && !Game.PauseMenu.activeSelf && !Game.dynTarget.activeSelf);
-        Do("click Play");
+        Do("click Play", "wait 1.1");
+        Assert.True(Game.mainBall.GetComponent<Rigidbody>().isKinematic);
         Shot("none");
         Shot("none");
         Shot("none");
@@ -261,6 +262,7 @@ public class JobTests : Launch
     {
         PlayerPrefs.SetInt("PlayerCoin", 10);
         Do("click Shop", "wait 0.5", "click Ball4", "quit");
+        Assert.True(File.Exists(Path.Combine(dir, "myballs.dat")));
         Relaunch();
         Assert.True(BallSelect.balls[3].isOpen);
         Assert.False(BallSelect.balls[4].isOpen);

@@ -181,6 +181,9 @@ public class PromoTests : Launch, IClassFixture<PromoServer>
         Assert.Equal(new[] { "com.example.chess", "com.example.rocket" }, JsonParcer.Instance.crossPromo.apps.Select(a => a.package).OrderBy(p => p));
         Image picture = Program.Find("Promo").GetComponent<Image>();
         Assert.True(picture.enabled);
+        GameObject late = GameObject.Instantiate(picture.gameObject);
+        Do("wait 0.1");
+        Assert.True(late.GetComponent<Image>().enabled);
         Assert.Contains("open: market://details?id=com.example." + picture.sprite.name, Do("click Promo"));
         Assert.False(Game.CrossPromoButton.activeSelf);
     }

@@ -38,7 +38,7 @@ namespace UnityEngine
 
         public static string persistentDataPath
         {
-            get { return Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? Path.GetTempPath() + "soccer/"; }
+            get { return Path.TrimEndingDirectorySeparator(Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? Path.GetTempPath() + "soccer"); }
         }
 
         public static SystemLanguage systemLanguage
@@ -179,6 +179,12 @@ namespace UnityEngine
         {
             get { return new Texture2D(bytes, Path.GetFileNameWithoutExtension(url)); }
         }
+
+        public void Dispose()
+        {
+            bytes = null;
+            text = null;
+        }
     }
 
     public static class JsonUtility
@@ -204,6 +210,10 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             return (T)(object)new AndroidJavaObject();
+        }
+
+        public void Dispose()
+        {
         }
     }
 

@@ -31,6 +31,8 @@ namespace SolsaNex.CrossPromo
             if (CrossPromoManager.Instance != null)
             {
                 CrossPromoManager.Instance.OnJsonLoaded += OnJsonLoaded;
+                if (Downloader.IsLoaded)
+                    OnJsonLoaded();
             }
             StartCoroutine(showMainUIAfterTime());
         }

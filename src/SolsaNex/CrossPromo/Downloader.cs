@@ -33,6 +33,7 @@ namespace SolsaNex.CrossPromo
                 completeText(www.text);
                 IsLoaded = true;
             }
+            www.Dispose();
         }
 
         public IEnumerator LoadingResource(string url, Action<Texture2D> completeText)
@@ -44,6 +45,7 @@ namespace SolsaNex.CrossPromo
                 completeText(www.texture);
                 IsLoaded = true;
             }
+            www.Dispose();
         }
     }
 }

@@ -137,9 +137,13 @@ namespace SolsaNex.CrossPromo
                     Debug.Log("exception" + ex.Message);
                 }
 
+                packageManager.Dispose();
+                ca.Dispose();
+                up.Dispose();
                 if (launchIntent == null)
                     return false;
 
+                launchIntent.Dispose();
                 return true;
             }
         }
