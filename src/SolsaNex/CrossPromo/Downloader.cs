@@ -36,13 +36,13 @@ namespace SolsaNex.CrossPromo
             www.Dispose();
         }
 
-        public IEnumerator LoadingResource(string url, Action<Texture2D> completeText)
+        public IEnumerator LoadingResource(string url, Action<Texture2D> completeTexture)
         {
             WWW www = new WWW(url);
             yield return www;
             if (www.error == null)
             {
-                completeText(www.texture);
+                completeTexture(www.texture);
                 IsLoaded = true;
             }
             www.Dispose();
