@@ -17,7 +17,7 @@ public class BallSelect : MonoBehaviour
         {
             for (int i = 0; i < COUNT; i++)
             {
-                balls[i] = new Ball(i, i.ToString(), 10, i == 0 ? true : false, i == 0 ? true : false);
+                balls[i] = new Ball(i, i.ToString(), 10, i == 0, i == 0);
             }
         }
         else

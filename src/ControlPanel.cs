@@ -42,7 +42,7 @@ public class ControlPanel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
             if (ball.GetComponent<Rigidbody>().isKinematic == true)
             {
                 ball.GetComponent<Rigidbody>().isKinematic = false;
-                ball.GetComponent<Rigidbody>().AddForce(shootVector * (float)Force);
+                ball.GetComponent<Rigidbody>().AddForce(shootVector * Force);
             }
 		}
 		// The kick sound plays on every release, even when no force was applied.

@@ -117,7 +117,7 @@ public class Soccer : MonoBehaviour
                 AddCoin();
             }
             Score.GetComponent<Text>().text = "-" + score + "-";
-            countObject.GetComponent<Text>().text = string.Empty + countBall.ToString(string.Empty);
+            countObject.GetComponent<Text>().text = countBall.ToString();
         }
         // Runs once per game. Setting gameOver keeps it from repeating until restartGame clears
         // it.
