@@ -62,7 +62,7 @@ public class SoundManager : MonoBehaviour {
 
 	public void PlaySound(AudioClip audioClip)
 	{
-		if(soundSource != null && soundSource != null)
+		if(soundSource != null)
 			soundSource.Stop ();
 		// Stopping first cuts off any sound still playing, so only the newest sound is heard.
 		soundSource.PlayOneShot (audioClip);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using SolsaNex.CrossPromo;
 
 namespace SolsaNex.CrossPromo
 {
@@ -67,7 +66,7 @@ namespace SolsaNex.CrossPromo
         // получить ссылку 
         public string GetLink(int number)
         {
-            return _crossPromoArray.GetLink(number); ;
+            return _crossPromoArray.GetLink(number);
         }
 
         
