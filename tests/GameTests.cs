@@ -89,7 +89,7 @@ public abstract class Launch
     }
 }
 
-public class JobTests : Launch
+public class GameTests : Launch
 {
     [Fact]
     public void LaunchShowsTheStartMenuAndParksTheBall()
